@@ -239,7 +239,7 @@ namespace BelneVel.CommonAxWrapper.AxJustageLib
             // Marking the event handled stops the command from running, and the notice explains
             // the refusal.
             ea.Handled = true;
-			krcModel.Messages.Add (MessageHelper.CreateInfo (BofMessages.ACTION_NOT_ALLOWED, "Action", "Justage") );
+			krcModel.Messages.Add (MessageHelper.CreateInfo (BofMessages.ActionNotAllowedWhileThisModeIsActive, "Action", "Justage") );
 		}
 
 		/// <summary>
@@ -256,7 +256,7 @@ namespace BelneVel.CommonAxWrapper.AxJustageLib
 				ea.ProcID == ModulProcs.CopyData)			// EDP_Copy
 			{
 				ea.Cancel = true;
-				krcModel.Messages.Add (MessageHelper.CreateInfo (BofMessages.ACTION_NOT_ALLOWED, "Action", "Justage") );
+				krcModel.Messages.Add (MessageHelper.CreateInfo (BofMessages.ActionNotAllowedWhileThisModeIsActive, "Action", "Justage") );
 			}
 		}
 

@@ -4,14 +4,8 @@ using BelneVel.AxWrapper;
 using BelneVel.PlugIn;
 using BelneVel.KRCModel;
 using BelneVel.KRCModel.Robot;
-using BelneVel.KRCModel.Robot.Tools;
-using BelneVel.UI.ControlPanel;
-using BelneVel.FrameTools.ValueParser;
-using BelneVel.FrameTools.DataConnections;
 using ControllerVariables = BelneVel.KRCModel.Robot.Variables;
-using ControllerSystemVariables = BelneVel.KRCModel.Robot.Systemvariables;
 using Microsoft.Win32;
-using BelneVel.HMI.UserMode.Interface;
 
 
 namespace BelneVel.CommonAxWrapper.AxJustageLib
@@ -22,5 +16,13 @@ namespace BelneVel.CommonAxWrapper.AxJustageLib
 	public enum BofMessages
 	{	
 		ActionNotAllowedWhileThisModeIsActive = 0,
+	}
+
+	/// <summary>
+	/// Message identifiers of the calibration module's own messages, translated in the "Justage"
+	/// namespace; none is defined yet.
+	/// </summary>
+	public enum Messages
+	{
 	}
 }

@@ -6,7 +6,6 @@ using BelneVel.AxWrapper;
 using BelneVel.PlugIn;
 using BelneVel.KRCModel;
 using BelneVel.KRCModel.Robot;
-using BelneVel.KRCModel.Robot.Tools;
 using Microsoft.Win32;
 
 namespace BelneVel.CommonAxWrapper.AxVersionLib

@@ -5,8 +5,6 @@ using BelneVel.AxWrapper;
 using BelneVel.PlugIn;
 using BelneVel.KRCModel;
 using BelneVel.KRCModel.Robot;
-using BelneVel.KRCModel.Robot.Tools;
-using BelneVel.HMI.UserMode.Interface;
 
 namespace BelneVel.CommonAxWrapper.AxWORKSPACEMONITORLib
 {

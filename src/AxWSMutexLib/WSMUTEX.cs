@@ -6,13 +6,8 @@ using BelneVel.KRCModel;
 using BelneVel.PlugIn;
 using BelneVel.KRCModel.Robot;
 using BelneVel.KRCModel.Robot.Variables;
-using BelneVel.FrameTools.DataConnections;
 using ControllerVariables = BelneVel.KRCModel.Robot.Variables;
 using BelneVel.AxWrapper;
-using BelneVel.KRCModel.Devices.Generator;
-using BelneVel.FrameTools.DataFilter;
-using BelneVel.KRCModel.Robot.Systemvariables;
-using BelneVel.KRCModel.Robot.Tools;
 
 
 namespace BelneVel.CommonAxWrapper.AxWSMutexLib
