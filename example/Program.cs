@@ -8,6 +8,7 @@ namespace BelneVel.Example
 	using System.Collections.Generic;
 	using System.Linq;
 	using BelneVel.AxWrapper;
+	using BelneVel.CommonAxWrapper.AxOnlineHelpLib;
 	using BelneVel.KRCModel;
 	using BelneVel.KRCModel.Commands;
 	using BelneVel.PlugIn;
@@ -77,6 +78,9 @@ namespace BelneVel.Example
 				parameterList.ParameterListChanged += (sender, e) =>
 					Console.WriteLine("  ParameterListChanged \"" + e.StructureList + "\" \"" + e.Handle + "\"");
 			}
+			ONLINEHELP help = plugIn as ONLINEHELP;
+			if (help != null)
+				help.KeyState += (sender, nState) => Console.WriteLine("  KeyState " + nState);
 		}
 
 		static void Execute(string[] words)

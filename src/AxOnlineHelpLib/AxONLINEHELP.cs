@@ -6,6 +6,11 @@ using BelneVel.PlugIn;
 namespace BelneVel.CommonAxWrapper.AxOnlineHelpLib
 {
 	/// <summary>
+	/// Handles the help control's key state, as raised by <see cref="ONLINEHELP.KeyState"/>.
+	/// </summary>
+	public delegate void KeyStateEventHandler(object sender, int nState);
+
+	/// <summary>
 	/// Forwards the help control's key state events to the wrapper and traces any failure instead
 	/// of letting it reach the ActiveX caller.
 	/// </summary>
@@ -302,8 +307,16 @@ namespace BelneVel.CommonAxWrapper.AxOnlineHelpLib
 		#endregion
 
 		#region Raise Events
+		/// <summary>occurs when the help control reports its key state. </summary>
+		public event KeyStateEventHandler KeyState;
+
 		internal void RaiseKeyState(int nState)
 		{
+			// With no subscriber the key state is dropped silently.
+			if (KeyState != null)
+			{
+				KeyState(this, nState);
+			}
 		}
 		#endregion
 	}
