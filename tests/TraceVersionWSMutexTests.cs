@@ -88,7 +88,7 @@ namespace BelneVel.Tests
 		}
 
 		[Fact]
-		public void WSMutexPassesEveryStateOnAndStopsWatchingAtZero()
+		public void WSMutexPassesEveryStateOnAndWatchesOnAfterZero()
 		{
 			Host host = new Host();
 			host.Get("WSMUTEX");
@@ -97,7 +97,11 @@ namespace BelneVel.Tests
 			foreach (string state in new[] { "1", "0", "3" })
 				host.Model.Robot.KRLVariables["$WS_RCVRY_INPROGRESS"].Value = state;
 
-			Assert.Equal(new[] { "WSMUTEX: OnAnswerRecoveryState(1)", "WSMUTEX: OnAnswerRecoveryState(0)" }, host.Log);
+			Assert.Equal(new[]
+			{
+				"WSMUTEX: OnAnswerRecoveryState(1)", "WSMUTEX: OnAnswerRecoveryState(0)",
+				"show request WSMUTEX", "WSMUTEX: ModulProc(13, \"\")", "WSMUTEX: OnAnswerRecoveryState(3)"
+			}, host.Log);
 		}
 	}
 }

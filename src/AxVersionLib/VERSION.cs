@@ -146,8 +146,9 @@ namespace BelneVel.CommonAxWrapper.AxVersionLib
 				string buildNumber = "";
 				try
 				{
-					RegistryKey regKey = Registry.LocalMachine.OpenSubKey("SOFTWARE").OpenSubKey("LANDALIA Roboter GmbH").OpenSubKey("Version");
+					RegistryKey regKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\LANDALIA Roboter GmbH\\Version");
 					object oValue = regKey.GetValue("Build");
+					regKey.Close();
 					if (oValue != null)
 						buildNumber = oValue.ToString();
 				}

@@ -202,21 +202,12 @@ namespace BelneVel.CommonAxWrapper.AxWSMutexLib
 
 		private void OnRcvryStateSetInfoChanged(object sender, EventArgs e)
 		{
-			// Value 0 ends monitoring, 3 opens the module through procedure 13, and every value is
-			// forwarded to the control.
+			// Value 3 opens the module through procedure 13, and every value is forwarded to the
+			// control; monitoring goes on after 0, so a later recovery is still handled.
 			int StateValue = 0;
 			StateValue = wsRcvryState.ConvertToInt32(false);
 			switch(StateValue)
 			{
-				case 0:
-					{            
-						// Removing a new delegate works because delegate equality compares target
-						// and method; no further changes arrive after state 0.
-						wsRcvryState.Changed -=
-							new EventHandler(OnRcvryStateSetInfoChanged);
-					}
-					break;
-				
 				case 3:
 					{
 						// Goes through _ModulProc so a hidden module is shown first; it throws if
