@@ -44,19 +44,19 @@ namespace BelneVel.CommonAxWrapper.AxANALOGIO
 		/// </summary>
 		protected override void _InitOCX()
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("InitOCX", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.InitOCX();
 		}
 		protected override void _ExitOCX()
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("ExitOCX", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.ExitOCX();
 		}
 		protected override short _ModulProc(short procID, string parameterList)
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("ModulProc", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			// A dialog request with procID 10 to 999 while hidden first raises a show request, so
 			// the screen is visible before the control switches dialog.
@@ -66,19 +66,19 @@ namespace BelneVel.CommonAxWrapper.AxANALOGIO
 		}
 		protected override void _IncParam(short nIndex, bool bPlus, short nStep)
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("IncParam", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.IncParam(nIndex, bPlus, nStep);
 		}
 		protected override void _NewConDB()
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("NewConDB", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.NewConDB();
 		}
 		protected override void _NewLanguage()
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("NewLanguage", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.NewLanguage();
 		}
@@ -86,13 +86,13 @@ namespace BelneVel.CommonAxWrapper.AxANALOGIO
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("LogLevel", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.LogLevel;
 			}
 			set
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("LogLevel", Forms.AxHost.ActiveXInvokeKind.PropertySet);
 				ocx.LogLevel = value;
 			}
@@ -104,13 +104,13 @@ namespace BelneVel.CommonAxWrapper.AxANALOGIO
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("BackColor", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.BackColor;
 			}
 			set
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("BackColor", Forms.AxHost.ActiveXInvokeKind.PropertySet);
 				ocx.BackColor = value;
 			}
@@ -119,13 +119,13 @@ namespace BelneVel.CommonAxWrapper.AxANALOGIO
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("UserMode", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.UserMode;
 			}
 			set
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("UserMode", Forms.AxHost.ActiveXInvokeKind.PropertySet);
 				ocx.UserMode = value;
 			}
@@ -134,7 +134,7 @@ namespace BelneVel.CommonAxWrapper.AxANALOGIO
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("DefaultWidth", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.DefaultWidth;
 			}

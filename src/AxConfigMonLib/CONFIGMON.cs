@@ -47,7 +47,7 @@ namespace BelneVel.CommonAxWrapper.AxConfigMonLib
 		{
 			// Each member checks ocx first, so use before AttachInterfaces succeeds throws
 			// InvalidActiveXStateException.
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("InitOCX", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.InitOCX();
 		}
@@ -56,7 +56,7 @@ namespace BelneVel.CommonAxWrapper.AxConfigMonLib
 		/// </summary>
 		protected override void _ExitOCX()
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("ExitOCX", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.ExitOCX();
 		}
@@ -67,7 +67,7 @@ namespace BelneVel.CommonAxWrapper.AxConfigMonLib
 		/// <param name="parameterList">Dialog- or modul-specific parameter.</param>
 		protected override short _ModulProc(short procID, string parameterList)
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("ModulProc", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			// The lower bound here is exclusive of 10: only ids 11 to 999 raise a show request, so
 			// dialog 10 is selected without forcing the screen visible.
@@ -83,7 +83,7 @@ namespace BelneVel.CommonAxWrapper.AxConfigMonLib
 		/// <param name="nStep">The stepping to be considered for all stepping calculations.</param>
 		protected override void _IncParam(short nIndex, bool bPlus, short nStep)
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("IncParam", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.IncParam(nIndex, bPlus, nStep);
 		}
@@ -92,7 +92,7 @@ namespace BelneVel.CommonAxWrapper.AxConfigMonLib
 		/// </summary>
 		protected override void _NewConDB()
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("NewConDB", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.NewConDB();
 		}
@@ -101,7 +101,7 @@ namespace BelneVel.CommonAxWrapper.AxConfigMonLib
 		/// </summary>
 		protected override void _NewLanguage()
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("NewLanguage", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.NewLanguage();
 		}
@@ -112,13 +112,13 @@ namespace BelneVel.CommonAxWrapper.AxConfigMonLib
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("LogLevel", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.LogLevel;
 			}
 			set
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("LogLevel", Forms.AxHost.ActiveXInvokeKind.PropertySet);
 				ocx.LogLevel = value;
 			}
@@ -130,13 +130,13 @@ namespace BelneVel.CommonAxWrapper.AxConfigMonLib
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("BackColor", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.BackColor;
 			}
 			set
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("BackColor", Forms.AxHost.ActiveXInvokeKind.PropertySet);
 				ocx.BackColor = value;
 			}
@@ -148,13 +148,13 @@ namespace BelneVel.CommonAxWrapper.AxConfigMonLib
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("UserMode", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.UserMode;
 			}
 			set
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("UserMode", Forms.AxHost.ActiveXInvokeKind.PropertySet);
 				ocx.UserMode = value;
 			}
@@ -166,7 +166,7 @@ namespace BelneVel.CommonAxWrapper.AxConfigMonLib
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("DefaultWidth", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.DefaultWidth;
 			}

@@ -40,19 +40,19 @@ namespace BelneVel.CommonAxWrapper.AxInterrupt
 
 		protected override void _InitOCX()
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("InitOCX", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.InitOCX();
 		}
 		protected override void _ExitOCX()
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("ExitOCX", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.ExitOCX();
 		}
 		protected override short _ModulProc(short procID, string parameterList)
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("ModulProc", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			// Hidden screen plus id 10 to 999 raises a show request before the control switches
 			// dialog.
@@ -62,19 +62,19 @@ namespace BelneVel.CommonAxWrapper.AxInterrupt
 		}
 		protected override void _IncParam(short nIndex, bool bPlus, short nStep)
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("IncParam", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.IncParam(nIndex, bPlus, nStep);
 		}
 		protected override void _NewConDB()
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("NewConDB", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.NewConDB();
 		}
 		protected override void _NewLanguage()
 		{
-			if((object)ocx == null)
+			if(ocx == null)
 				throw new Forms.AxHost.InvalidActiveXStateException("NewLanguage", Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 			ocx.NewLanguage();
 		}
@@ -82,13 +82,13 @@ namespace BelneVel.CommonAxWrapper.AxInterrupt
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("LogLevel", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.LogLevel;
 			}
 			set
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("LogLevel", Forms.AxHost.ActiveXInvokeKind.PropertySet);
 				ocx.LogLevel = value;
 			}
@@ -97,13 +97,13 @@ namespace BelneVel.CommonAxWrapper.AxInterrupt
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("BackColor", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.BackColor;
 			}
 			set
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("BackColor", Forms.AxHost.ActiveXInvokeKind.PropertySet);
 				ocx.BackColor = value;
 			}
@@ -112,13 +112,13 @@ namespace BelneVel.CommonAxWrapper.AxInterrupt
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("UserMode", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.UserMode;
 			}
 			set
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("UserMode", Forms.AxHost.ActiveXInvokeKind.PropertySet);
 				ocx.UserMode = value;
 			}
@@ -127,7 +127,7 @@ namespace BelneVel.CommonAxWrapper.AxInterrupt
 		{
 			get
 			{
-				if((object)ocx == null)
+				if(ocx == null)
 					throw new Forms.AxHost.InvalidActiveXStateException("DefaultWidth", Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				return ocx.DefaultWidth;
 			}
