@@ -34,7 +34,7 @@ namespace BelneVel.CommonAxWrapper.AxDriverResetLib
 			{
 				if(TraceSwitches.General.TraceError)
 				{
-					Trace.Fail("OnExecute Failed in " + ((Forms.Control)parent).Name, ex.Message);
+					Trace.Fail("OnExecute Failed in " + parent.Name, ex.Message);
 				}
 			}
 		}
@@ -52,7 +52,7 @@ namespace BelneVel.CommonAxWrapper.AxDriverResetLib
 			{
 				if(TraceSwitches.General.TraceError)
 				{
-					Trace.Fail("OnEditFile Failed in " + ((Forms.Control)parent).Name, ex.Message);
+					Trace.Fail("OnEditFile Failed in " + parent.Name, ex.Message);
 				}
 			}
 		}

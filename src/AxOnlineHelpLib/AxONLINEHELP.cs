@@ -16,7 +16,7 @@ namespace BelneVel.CommonAxWrapper.AxOnlineHelpLib
 	/// </summary>
 	public class AxEventMulticaster : BelneVel.AxWrapper.AxEventMulticasterBase , PrimaryInterOp.OnlineHelp._DOnlineHelpEvents
 	{
-		public AxEventMulticaster(ONLINEHELP parent) : base((BelneVel.AxWrapper.AxWrapperBase)parent)
+		public AxEventMulticaster(ONLINEHELP parent) : base(parent)
 		{
 		}
 
@@ -29,7 +29,7 @@ namespace BelneVel.CommonAxWrapper.AxOnlineHelpLib
 			catch (System.Exception e)
 			{
 				if (BelneVel.TraceSwitches.General.TraceError)
-					System.Diagnostics.Trace.Fail("RaiseKeyState Failed in " + ((Control)parent).Name, e.Message); 
+					System.Diagnostics.Trace.Fail("RaiseKeyState Failed in " + parent.Name, e.Message); 
 			}
 		}
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Windows.Forms;
 
 namespace BelneVel.CommonAxWrapper.AxParaListLib
 {
@@ -10,7 +9,7 @@ namespace BelneVel.CommonAxWrapper.AxParaListLib
 	/// </summary>
 	public class AxEventMulticaster : BelneVel.AxWrapper.AxEventMulticasterBase , PrimaryInterOp.ParaList._DParaListEvents
 	{
-		public AxEventMulticaster(PARALIST parent) : base((AxWrapper.AxWrapperBase)parent)
+		public AxEventMulticaster(PARALIST parent) : base(parent)
 		{
 		}
 		public virtual void CloseProc(bool bOK)
@@ -22,7 +21,7 @@ namespace BelneVel.CommonAxWrapper.AxParaListLib
 			catch (System.Exception e)
 			{
 				if (BelneVel.TraceSwitches.General.TraceError)
-					System.Diagnostics.Trace.Fail("RaiseKeyState Failed in " + ((Control)parent).Name, e.Message); 
+					System.Diagnostics.Trace.Fail("RaiseKeyState Failed in " + parent.Name, e.Message); 
 			}
 		}
 		public virtual void Changed(string szStructureList, string szHandle)
@@ -44,7 +43,7 @@ namespace BelneVel.CommonAxWrapper.AxParaListLib
 			catch (System.Exception e)
 			{
 				if (BelneVel.TraceSwitches.General.TraceError)
-					System.Diagnostics.Trace.Fail("RaiseKeyState Failed in " + ((Control)parent).Name, e.Message); 
+					System.Diagnostics.Trace.Fail("RaiseKeyState Failed in " + parent.Name, e.Message); 
 			}
 		}
 	}
