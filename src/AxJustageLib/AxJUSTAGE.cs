@@ -384,7 +384,7 @@ namespace BelneVel.CommonAxWrapper.AxJustageLib
 				"Justage", 															   								//plugInName
 				(int) id, 																							//narIdentifierParameter		
 				"Justage", 																							//trnNamespaceIdentifier	
-				((Messages)id).ToString(), 																			//trnIldentifierParameter 			
+				id.ToString(), 																						//trnIldentifierParameter 			
 				parameter, 																							//trnParameter
 				new bool[]{true, true}, 																			//mustBeTranslated
 				System.DateTime.Now);																				//timestamp
@@ -399,7 +399,7 @@ namespace BelneVel.CommonAxWrapper.AxJustageLib
 				"Justage", 															   								//plugInName
 				(int) id, 																							//narIdentifierParameter		
 				"Justage", 																							//trnNamespaceIdentifier	
-				((Messages)id).ToString(), 																			//trnIldentifierParameter 			
+				id.ToString(), 																						//trnIldentifierParameter 			
 				parameter, 																							//trnParameter
 				new bool[]{true, true}, 																			//mustBeTranslated
 				System.DateTime.Now);																				//timestamp
@@ -414,7 +414,7 @@ namespace BelneVel.CommonAxWrapper.AxJustageLib
 				"Justage", 															   								//plugInName
 				(int) id, 																							//narIdentifierParameter		
 				"Justage", 																							//trnNamespaceIdentifier	
-				((Messages)id).ToString(), 																			//trnIldentifierParameter 			
+				id.ToString(), 																						//trnIldentifierParameter 			
 				parameter, 																							//trnParameter
 				new bool[]{true, true}, 																			//mustBeTranslated
 				System.DateTime.Now);																				//timestamp
@@ -431,7 +431,7 @@ namespace BelneVel.CommonAxWrapper.AxJustageLib
 				"Justage", 															   								//plugInName
 				(int) id, 																							//narIdentifierParameter		
 				"BOF", 																								//trnNamespaceIdentifier	
-				((BofMessages)id).ToString(), 																		//trnIldentifierParameter 			
+				id.ToString(), 																						//trnIldentifierParameter 			
 				parameter, 																							//trnParameter
 				new bool[]{true, true}, 																			//mustBeTranslated
 				System.DateTime.Now);																				//timestamp
