@@ -204,8 +204,7 @@ namespace BelneVel.CommonAxWrapper.AxWSMutexLib
 		{
 			// Value 3 opens the module through procedure 13, and every value is forwarded to the
 			// control; monitoring goes on after 0, so a later recovery is still handled.
-			int StateValue = 0;
-			StateValue = wsRcvryState.ConvertToInt32(false);
+			int StateValue = wsRcvryState.ConvertToInt32(false);
 			switch(StateValue)
 			{
 				case 3:
@@ -219,7 +218,7 @@ namespace BelneVel.CommonAxWrapper.AxWSMutexLib
 			// State 0 and all other values are still passed on to the control when it is attached.
 			if(ocx!=null)
 			{
-				ocx.OnAnswerRecoveryState((int)StateValue);
+				ocx.OnAnswerRecoveryState(StateValue);
 			}
 		}
 	}
