@@ -57,20 +57,6 @@ namespace BelneVel.PlugIn
 	}
 
 	/// <summary>
-	/// The CLSID of the native control a plug-in wraps.
-	/// </summary>
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class ClsidAttribute : Attribute
-	{
-		public readonly string Value;
-
-		public ClsidAttribute(string clsid)
-		{
-			Value = clsid;
-		}
-	}
-
-	/// <summary>
 	/// A plug-in class the loader knows; PlugIn holds the instance once it is loaded.
 	/// </summary>
 	public class PlugInData
